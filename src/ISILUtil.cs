@@ -126,9 +126,9 @@ namespace ZALRIZA.Library.RFIDUtil
             for (int i = 0; i < text.Length; i++)
             {
                 cur = text[i];
-                // The last character compares against the one before it. A one-character text, i >
-                // 0 false, reads text[-1] and throws.
-                next = (i < text.Length - 1) ? text[i + 1] : text[i - 1];
+                // The last character compares against the one before it, and a one-character text
+                // against itself.
+                next = (i < text.Length - 1) ? text[i + 1] : text[Math.Max(i - 1, 0)];
                 charCtrl = curCtrl;
                 if (curCtrl == "UC")
                 {
@@ -260,7 +260,7 @@ namespace ZALRIZA.Library.RFIDUtil
         {
             byte b = (byte)c;
             if (b == hyphen) return "1010";
-            if (b == slash) return "1011";
+            if (b == colon) return "1011";
 
             // A digit's code has 6 binary digits, so taking from the third keeps 4 bits. For
             // example, '5' (110101) becomes 0101.

@@ -130,7 +130,7 @@ namespace ZALRIZA.Library.RFIDUtil
                                 // Packed decimal digits, one per nibble. The encoder pads odd
                                 // digit counts with an F, which is trimmed here, so 12 3F gives
                                 // "123".
-                                realValue = string.Format("{0:x}", Convert.ToInt64(value.ToString(), 2)).PadLeft(value.Length / 4, '0');
+                                realValue = Regex.Replace(value.ToString(), "[01]{4}", nibble => Convert.ToInt32(nibble.Value, 2).ToString("x"));
                                 realValue = realValue.TrimEnd('f');
                                 break;
 
@@ -212,12 +212,9 @@ namespace ZALRIZA.Library.RFIDUtil
                                     while (tempValue.Length >= 8)
                                     {
                                         string curValue = tempValue.Substring(0, 8);
-                                        hexValue += string.Format("{0:x}", Convert.ToInt64(curValue, 2));
+                                        hexValue += string.Format("{0:x2}", Convert.ToInt64(curValue, 2));
                                         tempValue = tempValue.Remove(0, 8);
                                     }
-                                    // Each byte is written with "{0:x}" and no zero padding, so a
-                                    // byte below 0x10 adds a single hex digit and shifts the
-                                    // pairing of every digit after it.
                                     realValue = hexStr2Str(hexValue);
                                     break;
                                 }
@@ -260,8 +257,8 @@ namespace ZALRIZA.Library.RFIDUtil
 
         /// <summary>
         /// Same walk as the first decoder, but without a try/catch, so a malformed buffer throws to
-        /// the caller. It also parses with Convert.ToInt32, so numeric values wider than 31 bits
-        /// throw.
+        /// the caller. It also parses Type Of Usage with Convert.ToInt32, so a value wider than 31
+        /// bits throws.
         /// </summary>
         private static void ISO15960_3Decoding(string stringBuffer, ref TagUserData tagUserData)
         {
@@ -327,7 +324,7 @@ namespace ZALRIZA.Library.RFIDUtil
                             realValue = (Convert.ToInt64(value.ToString(), 2)).ToString();
                             break;
                         case "010":
-                            realValue = string.Format("{0:x}", Convert.ToInt32(value.ToString(), 2)).PadLeft(value.Length / 4, '0');
+                            realValue = Regex.Replace(value.ToString(), "[01]{4}", nibble => Convert.ToInt32(nibble.Value, 2).ToString("x"));
                             realValue = realValue.TrimEnd('f');
                             break;
                         case "011":// 6BIT CHARACTER SET;
@@ -348,9 +345,7 @@ namespace ZALRIZA.Library.RFIDUtil
                                     if (valbyte > 64 && valbyte < 96)
                                         buff5[t++] = valbyte;
                                 });
-                                // Decodes the whole buffer, not just t bytes, so each rejected
-                                // code leaves a zero byte at the end of the string.
-                                realValue = System.Text.Encoding.Default.GetString(buff5);
+                                realValue = System.Text.Encoding.Default.GetString(buff5, 0, t);
                                 break;
                             }
                         case "100":// 10BIT CHARACTER SET;
@@ -402,7 +397,7 @@ namespace ZALRIZA.Library.RFIDUtil
                                 byte[] buff8 = new byte[str.Count];
                                 int t = 0;
                                 str.ForEach(val => buff8[t++] = Convert.ToByte(val, 16));
-                                realValue = System.Text.Encoding.Default.GetString(buff8);
+                                realValue = System.Text.Encoding.Latin1.GetString(buff8);
                                 break;
                             }
                     }
@@ -471,8 +466,9 @@ namespace ZALRIZA.Library.RFIDUtil
             // Padded to whole bytes: "101" becomes "10100000", which is written as A0.
             if (variableLengthOctet.Length % 8 != 0)
                 variableLengthOctet = variableLengthOctet.PadRight(8 * (variableLengthOctet.Length / 8 + 1), '0');
-            // Parsed as a 32-bit int, so the bitmap is limited to 32 bits, meaning IDs up to 34.
-            variableLengthOctet = string.Format("{0:X}", Convert.ToInt32(variableLengthOctet, 2));
+            // Parsed as a 32-bit int, so the bitmap is limited to 32 bits, meaning IDs up to 34. It
+            // is written as two hex digits a byte, keeping leading zeros; an empty bitmap stays empty.
+            variableLengthOctet = variableLengthOctet.Length == 0 ? "" : string.Format("{0:X}", Convert.ToInt32(variableLengthOctet, 2)).PadLeft(variableLengthOctet.Length / 4, '0');
 
 
             foreach (KeyValuePair<int, string> kvp in tagUserData)
@@ -545,10 +541,9 @@ namespace ZALRIZA.Library.RFIDUtil
                     if (non8BitFlag)
                     {
                         charType = "110";
-                        // Writes each char as unpadded hex, so a char below 0x10 gives one digit
-                        // and misaligns the bytes after it.
+                        // Each char is written as two hex digits of its low byte.
                         foreach (char chr in elementValue)
-                            value += string.Format("{0:X}", chr);
+                            value += string.Format("{0:X2}", (byte)chr);
                     }
                     else if (non7bitFlag)
                     {
@@ -667,8 +662,8 @@ namespace ZALRIZA.Library.RFIDUtil
         }
 
         /// <summary>
-        /// Every two hex digits become one ASCII byte. A digit that is not hex makes IndexOf return
-        /// -1, which corrupts that byte.
+        /// Every two hex digits become one ISO-8859-1 character. A digit that is not hex makes
+        /// IndexOf return -1, which corrupts that byte.
         /// </summary>
         private static string hexStr2Str(string hexStr)//将十六进制的字符串转换成正常字符串功能函数
         {
@@ -682,7 +677,7 @@ namespace ZALRIZA.Library.RFIDUtil
                 n += str.IndexOf(hexs[2 * i + 1]);
                 bytes[i] = (byte)(n & 0xff);
             }
-            return System.Text.Encoding.ASCII.GetString(bytes);
+            return System.Text.Encoding.Latin1.GetString(bytes);
         }
     }
 }
