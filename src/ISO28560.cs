@@ -121,9 +121,9 @@ namespace ZALRIZA.Library.RFIDUtil
                                 break;
 
                             case "001":
-                                // Plain unsigned integer. Values wider than 63 bits throw and end
+                                // Plain unsigned integer. Values wider than 64 bits throw and end
                                 // decoding.
-                                realValue = Convert.ToInt64(value.ToString(), 2).ToString();
+                                realValue = Convert.ToUInt64(value.ToString(), 2).ToString();
                                 break;
 
                             case "010":
@@ -321,7 +321,7 @@ namespace ZALRIZA.Library.RFIDUtil
                             realValue = ISILUtil.Decode(value.ToString());
                             break;
                         case "001":
-                            realValue = (Convert.ToInt64(value.ToString(), 2)).ToString();
+                            realValue = (Convert.ToUInt64(value.ToString(), 2)).ToString();
                             break;
                         case "010":
                             realValue = Regex.Replace(value.ToString(), "[01]{4}", nibble => Convert.ToInt32(nibble.Value, 2).ToString("x"));
@@ -397,7 +397,7 @@ namespace ZALRIZA.Library.RFIDUtil
                                 byte[] buff8 = new byte[str.Count];
                                 int t = 0;
                                 str.ForEach(val => buff8[t++] = Convert.ToByte(val, 16));
-                                realValue = System.Text.Encoding.Latin1.GetString(buff8);
+                                realValue = System.Text.Encoding.UTF8.GetString(buff8);
                                 break;
                             }
                     }
@@ -443,7 +443,7 @@ namespace ZALRIZA.Library.RFIDUtil
         {
             string userData = string.Empty;
             string value = string.Empty;
-            string numOnlyPattern = @"^\d*$";
+            string numOnlyPattern = @"^[0-9]*$";
             int elementID = 0;
             string elementValue = "";
             string elementValueLength = "";
@@ -499,9 +499,10 @@ namespace ZALRIZA.Library.RFIDUtil
                 else if (Regex.IsMatch(elementValue, numOnlyPattern))
                 {
                     // Integer form only for 2-19 digits with no leading zero and a value above 10.
-                    // The leading-zero rule keeps zeros that an integer would lose. Everything
-                    // else numeric, including an empty string, is packed as digits.
-                    if (!elementValue.StartsWith("0") && elementValue.Length < 20 && elementValue.Length > 1 && long.Parse(elementValue) > 10)
+                    // The leading-zero rule keeps zeros that an integer would lose. Type Of Usage
+                    // is read back as hex digits, so it and everything else numeric, including an
+                    // empty string, is packed as digits.
+                    if (elementID != 5 && !elementValue.StartsWith("0") && elementValue.Length < 20 && elementValue.Length > 1 && ulong.Parse(elementValue) > 10)
                     {
                         charType = "001";
                         string hexValue = string.Format("{0:X}", Convert.ToUInt64(elementValue));
@@ -523,11 +524,11 @@ namespace ZALRIZA.Library.RFIDUtil
                 else
                 {
                     bool upperFlag = false, numSignFlag = false, non7bitFlag = false, non8BitFlag = false;
-                    // Each char is narrowed to its low byte, so non-ASCII characters are
-                    // classified by that byte alone. The checks run in order: 65-95 only, then
-                    // 32-95, then 0-126, then anything above. The widest class that appears
-                    // decides the character type.
-                    foreach (byte b in elementValue)
+                    // Each char is classified by its whole value, so non-ASCII characters fall
+                    // in the last class. The checks run in order: 65-95 only, then 32-95, then
+                    // 0-126, then anything above. The widest class that appears decides the
+                    // character type.
+                    foreach (char b in elementValue)
                     {
                         if (b >= 65 && b <= 95)//A-Z_65-90 a-z_97-122
                             upperFlag = true;
@@ -541,9 +542,9 @@ namespace ZALRIZA.Library.RFIDUtil
                     if (non8BitFlag)
                     {
                         charType = "110";
-                        // Each char is written as two hex digits of its low byte.
-                        foreach (char chr in elementValue)
-                            value += string.Format("{0:X2}", (byte)chr);
+                        // The text is written as its UTF-8 bytes, two hex digits a byte.
+                        foreach (byte chr in System.Text.Encoding.UTF8.GetBytes(elementValue))
+                            value += string.Format("{0:X2}", chr);
                     }
                     else if (non7bitFlag)
                     {
@@ -662,8 +663,8 @@ namespace ZALRIZA.Library.RFIDUtil
         }
 
         /// <summary>
-        /// Every two hex digits become one ISO-8859-1 character. A digit that is not hex makes
-        /// IndexOf return -1, which corrupts that byte.
+        /// Every two hex digits become one byte, and the bytes are read as UTF-8. A digit that is
+        /// not hex makes IndexOf return -1, which corrupts that byte.
         /// </summary>
         private static string hexStr2Str(string hexStr)//将十六进制的字符串转换成正常字符串功能函数
         {
@@ -677,7 +678,7 @@ namespace ZALRIZA.Library.RFIDUtil
                 n += str.IndexOf(hexs[2 * i + 1]);
                 bytes[i] = (byte)(n & 0xff);
             }
-            return System.Text.Encoding.Latin1.GetString(bytes);
+            return System.Text.Encoding.UTF8.GetString(bytes);
         }
     }
 }

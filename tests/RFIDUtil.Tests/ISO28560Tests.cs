@@ -63,6 +63,8 @@ namespace ZALRIZA.Library.RFIDUtil.Tests
         [InlineData(1, "0123456789", 3, "US-DLC")]                          // packed digits wider than 32 bits
         [InlineData(1, "12345678901234567890", 3, "US-DLC", 17, "T")]       // packed digits wider than 64 bits
         [InlineData(1, "123", 3, "US-DLC", 6, "", 17, "Title")]             // empty packed digits
+        [InlineData(1, "12", 6, "２０２４", 17, "图书馆的书")]                 // non-ASCII text and digits
+        [InlineData(1, "12", 5, "20")]                                      // Type Of Usage read as hex
         public void DecodingGivesBackWhatEncodingWrote(params object[] idsAndValues)
         {
             SortedList<int, string> elements = new SortedList<int, string>();
