@@ -179,7 +179,7 @@ namespace ZALRIZA.Library.RFIDUtil
             byte b = (byte)c;
             // '-' and ':' count as upper case, so they never force a mode switch away from upper
             // case.
-            if ((b >= 65 && b <= 90) || b == 45 || b == 58) return true;
+            if ((b >= 65 && b <= 90) || b == hyphen || b == colon) return true;
             return false;
         }
 
@@ -187,7 +187,7 @@ namespace ZALRIZA.Library.RFIDUtil
         {
             byte b = (byte)c;
             // '-' and '/' are encodable in lower-case mode.
-            if ((b >= 97 && b <= 122) || b == 45 || b == 47) return true;
+            if ((b >= 97 && b <= 122) || b == hyphen || b == slash) return true;
             return false;
         }
 
@@ -195,7 +195,7 @@ namespace ZALRIZA.Library.RFIDUtil
         {
             byte b = (byte)c;
             // '-' and ':' are encodable in digit mode.
-            if ((b >= 48 && b <= 57) || b == 45 || b == 58) return true;
+            if ((b >= 48 && b <= 57) || b == hyphen || b == colon) return true;
             return false;
         }
 
