@@ -59,7 +59,7 @@ namespace ZALRIZA.Library.RFIDUtil
                 int index = 0;
                 while (index < dataStringArray.Length)
                 {
-                    char upAndLower = Convert.ToString(dataStringArray[index][0]).ToCharArray()[0];
+                    char lockFlag = dataStringArray[index][0];
                     string charType = dataStringArray[index].Substring(1, 3);
                     // The low four bits hold the element ID. Zero marks the end of the element
                     // string.
@@ -76,7 +76,7 @@ namespace ZALRIZA.Library.RFIDUtil
                     }
                     index++;
                     int lockedAttributeOffset = 0;
-                    if (upAndLower == '1')//如果格式控制为1,说明有Optional Locked Attribute Octet，该字段占8个bit
+                    if (lockFlag == '1')//如果格式控制为1,说明有Optional Locked Attribute Octet，该字段占8个bit
                         lockedAttributeOffset = Convert.ToInt32(dataStringArray[index++], 2);
                     int lengthOfElementValue = Convert.ToInt32(dataStringArray[index], 2);
                     index++;//索引到下一个要处理的内容;
@@ -97,13 +97,13 @@ namespace ZALRIZA.Library.RFIDUtil
                     // first bit standing for ID 3. For example, the bits 10100000 give "3 5 ".
                     if (elementIdentifier == 2) // 对于元素值(Content Parameter)
                     {
-                        int charVal = 3;
+                        int bitmapElementID = 3;
                         string str = value.ToString();
                         for (int i1 = 0; i1 < str.Length; i1++)
                         {
                             if (str[i1] == '1')
-                                realValue = realValue + charVal + " ";
-                            charVal++;
+                                realValue = realValue + bitmapElementID + " ";
+                            bitmapElementID++;
                         }
                     }
                     else if (elementIdentifier == 5) // 对于元素(Type Of Usage)
@@ -268,7 +268,7 @@ namespace ZALRIZA.Library.RFIDUtil
             while (i < datastringArray.Length)
             {
                 //取得各元素的信息;
-                string upper_AndLower = datastringArray[i][0].ToString();
+                char lockFlag = datastringArray[i][0];
                 string charType = datastringArray[i].Substring(1, 3);
                 int elementIdentifier = Convert.ToInt32(datastringArray[i].Substring(4), 2);
                 //00000000表示元素串结束，可以跳出循环;
@@ -282,7 +282,7 @@ namespace ZALRIZA.Library.RFIDUtil
                 i++;
                 int lockedAttributeOffset = 0;
                 //如果格式控制为1,说明有Optional Locked Attribute Octet，该字段占8个bit;
-                if (upper_AndLower == "1")
+                if (lockFlag == '1')
                     lockedAttributeOffset = Convert.ToInt32(datastringArray[i++], 2);
                 int lengthOfElementValue = Convert.ToInt32(datastringArray[i], 2);
                 i++;//索引到下一个要处理的内容;
@@ -299,13 +299,13 @@ namespace ZALRIZA.Library.RFIDUtil
                 //对于元素值(Content Parameter),有自己的解析方法;
                 if (elementIdentifier == 2)
                 {
-                    int charVal = 3;
+                    int bitmapElementID = 3;
                     string str = value.ToString();
                     for (int j = 0; j < str.Length; j++)
                     {
                         if (str[j] == '1')
-                            realValue = realValue + charVal + " ";
-                        charVal++;
+                            realValue = realValue + bitmapElementID + " ";
+                        bitmapElementID++;
                     }
                 }//对于元素(Type Of Usage)
                 else if (elementIdentifier == 5)
@@ -447,10 +447,10 @@ namespace ZALRIZA.Library.RFIDUtil
             int elementID = 0;
             string elementValue = "";
             string elementValueLength = "";
-            char odd = '0';
+            char lockFlag = '0';
             string offset = "00";
             string charType = "";
-            string extraDataSet = "";
+            string elementIDBits = "";
             // Bitmap of which IDs from 3 upward are present. It is written right after element 1
             // as element 2 (Content Parameter).
             string variableLengthOctet = ""; //0x02 + count + set
@@ -477,16 +477,16 @@ namespace ZALRIZA.Library.RFIDUtil
                 elementValue = kvp.Value;
 
                 value = "";
-                odd = '0';
+                lockFlag = '0';
                 // IDs 1-14 fit in the header nibble. Larger IDs use the nibble 1111 plus one extra
                 // byte holding ID-15.
                 if (elementID < 15)
                 {
-                    extraDataSet = Convert.ToString(elementID, 2).PadLeft(4, '0');
+                    elementIDBits = Convert.ToString(elementID, 2).PadLeft(4, '0');
                 }
                 else
                 {
-                    extraDataSet = "1111" + Convert.ToString(elementID - 15, 2).PadLeft(8, '0');
+                    elementIDBits = "1111" + Convert.ToString(elementID - 15, 2).PadLeft(8, '0');
                 }
 
                 // The owner institution always uses 5-bit ISIL compaction, whatever characters it
@@ -610,14 +610,14 @@ namespace ZALRIZA.Library.RFIDUtil
                     elementValueLength = "0" + elementValueLength;
                 // Total bytes are the value, the header byte, the extra ID byte for IDs 15 and up,
                 // and the length byte.
-                length = length + 1 + (extraDataSet.Length == 4 ? 0 : 1) + 1; //1为当前索引位置+后面的数据加起来的Byte,1为elementValueLength;
+                length = length + 1 + (elementIDBits.Length == 4 ? 0 : 1) + 1; //1为当前索引位置+后面的数据加起来的Byte,1为elementValueLength;
 
                 // Locked elements must end on a 4-byte boundary. Adding the offset byte covers 1
                 // byte, and filler covers the rest. For example, a total of 6 gives offset 01 plus
                 // one 00 byte, making 8. A total of 5 gives 02 plus two filler bytes.
                 if (lockList != null && lockList.Contains(elementID) && (length % 4) != 0)
                 {
-                    odd = '1';
+                    lockFlag = '1';
                     int offsetNum = length % 4;
                     if (offsetNum == 3) offset = "00";
                     if (offsetNum == 2) { offset = "01"; value += "00"; }
@@ -629,9 +629,9 @@ namespace ZALRIZA.Library.RFIDUtil
 
                 // The header is lock bit, then type, then ID bits. Extended IDs produce 12 bits,
                 // which gives two bytes.
-                string elementValueNum = string.Format("{0:X}", Convert.ToInt32(odd.ToString() + charType + extraDataSet, 2));
-                if (elementValueNum.Length % 2 != 0) elementValueNum = "0" + elementValueNum;
-                userData = userData + elementValueNum + elementValueLength + value;
+                string elementHeader = string.Format("{0:X}", Convert.ToInt32(lockFlag + charType + elementIDBits, 2));
+                if (elementHeader.Length % 2 != 0) elementHeader = "0" + elementHeader;
+                userData = userData + elementHeader + elementValueLength + value;
 
                 //variable-length Header
                 if (elementID == 1)
