@@ -95,7 +95,7 @@ namespace ZALRIZA.Library.RFIDUtil
                     string realValue = string.Empty;
                     // Content Parameter is a bitmap of which element IDs are present, with the
                     // first bit standing for ID 3. For example, the bits 10100000 give "3 5 ".
-                    if (elementIdentifier == 2) // 对于元素值(Content Parameter)
+                    if (elementIdentifier == (int)OIDElement.ContentParameter) // 对于元素值(Content Parameter)
                     {
                         int bitmapElementID = 3;
                         string str = value.ToString();
@@ -106,7 +106,7 @@ namespace ZALRIZA.Library.RFIDUtil
                             bitmapElementID++;
                         }
                     }
-                    else if (elementIdentifier == 5) // 对于元素(Type Of Usage)
+                    else if (elementIdentifier == (int)OIDElement.TypeOfUsage) // 对于元素(Type Of Usage)
                     {
                         // The value is kept as hex padded to one digit per 4 bits. For example, 8
                         // bits 00000101 give "05".
@@ -222,33 +222,33 @@ namespace ZALRIZA.Library.RFIDUtil
                     }
                     // IDs 15 and above come only through the escape byte. The fields are mapped by
                     // element number, and IDs with no case here are decoded and then discarded.
-                    switch (elementIdentifier)
+                    switch ((OIDElement)elementIdentifier)
                     {
-                        case 1: tagUserData.PrimaryItemIdentifier = realValue; break;
-                        case 2: tagUserData.ContentParameter = realValue; break;
-                        case 3: tagUserData.OwnerInstitution = realValue; break;
-                        case 4: tagUserData.SetInformation = realValue; break;
-                        case 5: tagUserData.TypeOfUsage = realValue; break;
-                        case 6: tagUserData.ShelfLocation = realValue; break;
-                        case 7: tagUserData.ONIXMediaformat = realValue; break;
-                        case 8: tagUserData.MarcMediaformat = realValue; break;
-                        case 9: tagUserData.SupplierIdentifier = realValue; break;
-                        case 10: tagUserData.OrderNumber = realValue; break;
-                        case 11: tagUserData.ILLBorrowingInstitution = realValue; break;
-                        case 12: tagUserData.ILLBorrowingTransactionNumber = realValue; break;
-                        case 13: tagUserData.GS1ProductIdentifier = realValue; break;
-                        case 14: tagUserData.LocalDataA = realValue; break;
-                        case 15: tagUserData.LocalDataB = realValue; break;
-                        case 16: tagUserData.LocalDataC = realValue; break;
-                        case 17: tagUserData.Title = realValue; break;
-                        case 18: tagUserData.ProductIdentifier = realValue; break;
-                        case 19: tagUserData.MediaFormat = realValue; break;
-                        case 20: tagUserData.SupplyChainStage = realValue; break;
-                        case 21: tagUserData.SupplierInvoiceNumber = realValue; break;
-                        case 22: tagUserData.AlternativeItemIdentifier = realValue; break;
-                        case 23: tagUserData.AlternativeOwnerLibraryIdentifier = realValue; break;
-                        case 24: tagUserData.SubsidiaryOfAnOwnerLibrary = realValue; break;
-                        case 25: tagUserData.AlternativeILLBorrowingInstitution = realValue; break;
+                        case OIDElement.PrimaryItemIdentifier: tagUserData.PrimaryItemIdentifier = realValue; break;
+                        case OIDElement.ContentParameter: tagUserData.ContentParameter = realValue; break;
+                        case OIDElement.OwnerInstitution: tagUserData.OwnerInstitution = realValue; break;
+                        case OIDElement.SetInformation: tagUserData.SetInformation = realValue; break;
+                        case OIDElement.TypeOfUsage: tagUserData.TypeOfUsage = realValue; break;
+                        case OIDElement.ShelfLocation: tagUserData.ShelfLocation = realValue; break;
+                        case OIDElement.ONIXMediaformat: tagUserData.ONIXMediaformat = realValue; break;
+                        case OIDElement.MarcMediaformat: tagUserData.MarcMediaformat = realValue; break;
+                        case OIDElement.SupplierIdentifier: tagUserData.SupplierIdentifier = realValue; break;
+                        case OIDElement.OrderNumber: tagUserData.OrderNumber = realValue; break;
+                        case OIDElement.ILLBorrowingInstitution: tagUserData.ILLBorrowingInstitution = realValue; break;
+                        case OIDElement.ILLBorrowingTransactionNumber: tagUserData.ILLBorrowingTransactionNumber = realValue; break;
+                        case OIDElement.GS1ProductIdentifier: tagUserData.GS1ProductIdentifier = realValue; break;
+                        case OIDElement.LocalDataA: tagUserData.LocalDataA = realValue; break;
+                        case OIDElement.LocalDataB: tagUserData.LocalDataB = realValue; break;
+                        case OIDElement.LocalDataC: tagUserData.LocalDataC = realValue; break;
+                        case OIDElement.Title: tagUserData.Title = realValue; break;
+                        case OIDElement.ProductIdentifier: tagUserData.ProductIdentifier = realValue; break;
+                        case OIDElement.MediaFormat: tagUserData.MediaFormat = realValue; break;
+                        case OIDElement.SupplyChainStage: tagUserData.SupplyChainStage = realValue; break;
+                        case OIDElement.SupplierInvoiceNumber: tagUserData.SupplierInvoiceNumber = realValue; break;
+                        case OIDElement.AlternativeItemIdentifier: tagUserData.AlternativeItemIdentifier = realValue; break;
+                        case OIDElement.AlternativeOwnerLibraryIdentifier: tagUserData.AlternativeOwnerLibraryIdentifier = realValue; break;
+                        case OIDElement.SubsidiaryOfAnOwnerLibrary: tagUserData.SubsidiaryOfAnOwnerLibrary = realValue; break;
+                        case OIDElement.AlternativeILLBorrowingInstitution: tagUserData.AlternativeILLBorrowingInstitution = realValue; break;
                     }
                 }
             }
@@ -297,7 +297,7 @@ namespace ZALRIZA.Library.RFIDUtil
 
                 string realValue = string.Empty;
                 //对于元素值(Content Parameter),有自己的解析方法;
-                if (elementIdentifier == 2)
+                if (elementIdentifier == (int)OIDElement.ContentParameter)
                 {
                     int bitmapElementID = 3;
                     string str = value.ToString();
@@ -308,7 +308,7 @@ namespace ZALRIZA.Library.RFIDUtil
                         bitmapElementID++;
                     }
                 }//对于元素(Type Of Usage)
-                else if (elementIdentifier == 5)
+                else if (elementIdentifier == (int)OIDElement.TypeOfUsage)
                 {
                     // Unlike the first decoder, there is no zero padding, so 00000101 gives "5".
                     realValue = string.Format("{0:x}", Convert.ToInt32(value.ToString(), 2));
@@ -403,33 +403,33 @@ namespace ZALRIZA.Library.RFIDUtil
                     }
                 }
                 //根据元素IDENTIFIER保存解析的元素内容;
-                switch (elementIdentifier)
+                switch ((OIDElement)elementIdentifier)
                 {
-                    case 1: tagUserData.PrimaryItemIdentifier = realValue; break;
-                    case 2: tagUserData.ContentParameter = realValue; break;
-                    case 3: tagUserData.OwnerInstitution = realValue; break;
-                    case 4: tagUserData.SetInformation = realValue; break;
-                    case 5: tagUserData.TypeOfUsage = realValue; break;
-                    case 6: tagUserData.ShelfLocation = realValue; break;
-                    case 7: tagUserData.ONIXMediaformat = realValue; break;
-                    case 8: tagUserData.MarcMediaformat = realValue; break;
-                    case 9: tagUserData.SupplierIdentifier = realValue; break;
-                    case 10: tagUserData.OrderNumber = realValue; break;
-                    case 11: tagUserData.ILLBorrowingInstitution = realValue; break;
-                    case 12: tagUserData.ILLBorrowingTransactionNumber = realValue; break;
-                    case 13: tagUserData.GS1ProductIdentifier = realValue; break;
-                    case 14: tagUserData.LocalDataA = realValue; break;
-                    case 15: tagUserData.LocalDataB = realValue; break;
-                    case 16: tagUserData.LocalDataC = realValue; break;
-                    case 17: tagUserData.Title = realValue; break;
-                    case 18: tagUserData.ProductIdentifier = realValue; break;
-                    case 19: tagUserData.MediaFormat = realValue; break;
-                    case 20: tagUserData.SupplyChainStage = realValue; break;
-                    case 21: tagUserData.SupplierInvoiceNumber = realValue; break;
-                    case 22: tagUserData.AlternativeItemIdentifier = realValue; break;
-                    case 23: tagUserData.AlternativeOwnerLibraryIdentifier = realValue; break;
-                    case 24: tagUserData.SubsidiaryOfAnOwnerLibrary = realValue; break;
-                    case 25: tagUserData.AlternativeILLBorrowingInstitution = realValue; break;
+                    case OIDElement.PrimaryItemIdentifier: tagUserData.PrimaryItemIdentifier = realValue; break;
+                    case OIDElement.ContentParameter: tagUserData.ContentParameter = realValue; break;
+                    case OIDElement.OwnerInstitution: tagUserData.OwnerInstitution = realValue; break;
+                    case OIDElement.SetInformation: tagUserData.SetInformation = realValue; break;
+                    case OIDElement.TypeOfUsage: tagUserData.TypeOfUsage = realValue; break;
+                    case OIDElement.ShelfLocation: tagUserData.ShelfLocation = realValue; break;
+                    case OIDElement.ONIXMediaformat: tagUserData.ONIXMediaformat = realValue; break;
+                    case OIDElement.MarcMediaformat: tagUserData.MarcMediaformat = realValue; break;
+                    case OIDElement.SupplierIdentifier: tagUserData.SupplierIdentifier = realValue; break;
+                    case OIDElement.OrderNumber: tagUserData.OrderNumber = realValue; break;
+                    case OIDElement.ILLBorrowingInstitution: tagUserData.ILLBorrowingInstitution = realValue; break;
+                    case OIDElement.ILLBorrowingTransactionNumber: tagUserData.ILLBorrowingTransactionNumber = realValue; break;
+                    case OIDElement.GS1ProductIdentifier: tagUserData.GS1ProductIdentifier = realValue; break;
+                    case OIDElement.LocalDataA: tagUserData.LocalDataA = realValue; break;
+                    case OIDElement.LocalDataB: tagUserData.LocalDataB = realValue; break;
+                    case OIDElement.LocalDataC: tagUserData.LocalDataC = realValue; break;
+                    case OIDElement.Title: tagUserData.Title = realValue; break;
+                    case OIDElement.ProductIdentifier: tagUserData.ProductIdentifier = realValue; break;
+                    case OIDElement.MediaFormat: tagUserData.MediaFormat = realValue; break;
+                    case OIDElement.SupplyChainStage: tagUserData.SupplyChainStage = realValue; break;
+                    case OIDElement.SupplierInvoiceNumber: tagUserData.SupplierInvoiceNumber = realValue; break;
+                    case OIDElement.AlternativeItemIdentifier: tagUserData.AlternativeItemIdentifier = realValue; break;
+                    case OIDElement.AlternativeOwnerLibraryIdentifier: tagUserData.AlternativeOwnerLibraryIdentifier = realValue; break;
+                    case OIDElement.SubsidiaryOfAnOwnerLibrary: tagUserData.SubsidiaryOfAnOwnerLibrary = realValue; break;
+                    case OIDElement.AlternativeILLBorrowingInstitution: tagUserData.AlternativeILLBorrowingInstitution = realValue; break;
                 }
             }
         }
@@ -491,7 +491,7 @@ namespace ZALRIZA.Library.RFIDUtil
 
                 // The owner institution always uses 5-bit ISIL compaction, whatever characters it
                 // contains.
-                if (elementID == 3)// 3 has to be 5-bit ISIL character
+                if (elementID == (int)OIDElement.OwnerInstitution)// 3 has to be 5-bit ISIL character
                 {
                     charType = "000";
                     value = ISILUtil.Encode(elementValue);
@@ -502,7 +502,7 @@ namespace ZALRIZA.Library.RFIDUtil
                     // The leading-zero rule keeps zeros that an integer would lose. Type Of Usage
                     // is read back as hex digits, so it and everything else numeric, including an
                     // empty string, is packed as digits.
-                    if (elementID != 5 && !elementValue.StartsWith("0") && elementValue.Length < 20 && elementValue.Length > 1 && ulong.Parse(elementValue) > 10)
+                    if (elementID != (int)OIDElement.TypeOfUsage && !elementValue.StartsWith("0") && elementValue.Length < 20 && elementValue.Length > 1 && ulong.Parse(elementValue) > 10)
                     {
                         charType = "001";
                         string hexValue = string.Format("{0:X}", Convert.ToUInt64(elementValue));
@@ -634,7 +634,7 @@ namespace ZALRIZA.Library.RFIDUtil
                 userData = userData + elementHeader + elementValueLength + value;
 
                 //variable-length Header
-                if (elementID == 1)
+                if (elementID == (int)OIDElement.PrimaryItemIdentifier)
                 {
                     length = variableLengthOctet.Length / 2;
                     elementValueLength = string.Format("{0:X}", length);
