@@ -656,8 +656,7 @@ namespace ZALRIZA.Library.RFIDUtil
             {
                 // The binary digits are read back as a decimal number only so that {0:d8} can
                 // zero-pad them to 8 characters.
-                int tmpNum = int.Parse(Convert.ToString(Convert.ToInt32(data[i], 16), 2));
-                data[i] = string.Format("{0:d8}", tmpNum);
+                data[i] = string.Format("{0:d8}", int.Parse(Convert.ToString(Convert.ToInt32(data[i], 16), 2)));
             }
             return data;
         }
